@@ -1,5 +1,3 @@
-using System.ComponentModel;
-
 using AppFrm.BackgroundServices.Dtos;
 using AppFrm.BackgroundServices.Enums;
 using AppFrm.BackgroundServices.Services;
@@ -10,48 +8,16 @@ using Newtonsoft.Json.Linq;
 
 namespace AppFrm.BackgroundServices.Tests;
 
-public class TestStatus : BackgroundServiceStatusBase
-{
-    [DisplayName("Processed items")] public int Processed { get; set; }
-    public DateTime StartedAt { get; set; }
-    public bool Succeeded { get; set; }
-    public string Message { get; set; } = string.Empty;
-
-    public override List<BackgroundServiceStatusColumnDto> GetColumns()
-    {
-        return GetColumnsDictionary().Values.ToList();
-    }
-}
-
-public class TestProvider : IBackgroundServiceStatusProvider
-{
-    public string Name { get; set; } = "Test provider";
-
-    public Task<BackgroundServiceStatusDto> GetStatusAsync(
-        DataSourceLoadOptionsBase loadOptions,
-        CancellationToken cancellationToken)
-    {
-        throw new NotSupportedException();
-    }
-
-    public Task<BackgroundServiceStatusRowActionResultDto> DoActionAsync(
-        BackgroundServiceStatusRowActionCallDto actionCall,
-        CancellationToken cancellationToken)
-    {
-        throw new NotSupportedException();
-    }
-}
-
 public class BackgroundServiceTests
 {
-    private static readonly IQueryable<TestStatus> Rows = Enumerable.Range(1, 5)
-        .Select(i => new TestStatus { Id = i.ToString(), Processed = i * 10, StartedAt = new DateTime(2026, 12, i) })
+    private static readonly IQueryable<SampleStatus> Rows = Enumerable.Range(1, 5)
+        .Select(i => new SampleStatus { Id = i.ToString(), Processed = i * 10, StartedAt = new DateTime(2026, 12, i) })
         .AsQueryable();
 
     [Fact]
     public void GetColumnsDictionary_DescribesEachProperty()
     {
-        var columns = new TestStatus().GetColumns().ToDictionary(c => c.DataField);
+        var columns = new SampleStatus().GetColumns().ToDictionary(c => c.DataField);
 
         Assert.Equal(["id", "message", "processed", "startedAt", "succeeded"], columns.Keys.Order());
         Assert.Equal("Processed items", columns["processed"].Caption);
@@ -77,13 +43,13 @@ public class BackgroundServiceTests
 
         var status = await BackgroundServiceStatusDto.CreateAsync(Rows, loadOptions, CancellationToken.None);
 
-        Assert.Equal(["4", "3"], status.Rows.Data.Cast<TestStatus>().Select(r => r.Id));
+        Assert.Equal(["4", "3"], status.Rows.Data.Cast<SampleStatus>().Select(r => r.Id));
         Assert.Equal(5, status.Rows.TotalCount);
         Assert.Equal(5, status.Columns.Count);
 
         var all = BackgroundServiceStatusDto.Create(Rows, new DataSourceLoadOptionsBase());
 
-        Assert.Equal(["1", "2", "3", "4", "5"], all.Rows.Data.Cast<TestStatus>().Select(r => r.Id));
+        Assert.Equal(["1", "2", "3", "4", "5"], all.Rows.Data.Cast<SampleStatus>().Select(r => r.Id));
         Assert.Equal(-1, all.Rows.TotalCount);
     }
 
@@ -119,11 +85,38 @@ public class BackgroundServiceTests
     [Fact]
     public void GetDescriptor_UsesTypeFullNameAndName()
     {
-        IBackgroundServiceStatusProvider provider = new TestProvider();
+        IBackgroundServiceStatusProvider provider = new SampleBackgroundService { Name = "Imports" };
 
         var descriptor = provider.GetDescriptor();
 
-        Assert.Equal("AppFrm.BackgroundServices.Tests.TestProvider", descriptor.Id);
-        Assert.Equal("Test provider", descriptor.Name);
+        Assert.Equal(typeof(SampleBackgroundService).FullName, descriptor.Id);
+        Assert.Equal("Imports", descriptor.Name);
+    }
+
+    [Fact]
+    public async Task BackgroundService_RecordsRunsAndCancelsKnownRowOnly()
+    {
+        IBackgroundService service = new SampleBackgroundService();
+        await service.DoWorkAsync(CancellationToken.None);
+        await service.DoWorkAsync(CancellationToken.None);
+
+        var status = await service.GetStatusAsync(new DataSourceLoadOptionsBase { RequireTotalCount = true }, CancellationToken.None);
+        var row = status.Rows.Data.Cast<SampleStatus>().First();
+        var cancel = await service.DoActionAsync(Call("cancel", row.Id), CancellationToken.None);
+        var unknownAction = await service.DoActionAsync(Call("retry", row.Id), CancellationToken.None);
+        var unknownRow = await service.DoActionAsync(Call("cancel", "missing"), CancellationToken.None);
+
+        Assert.Equal(2, status.Rows.TotalCount);
+        Assert.True(cancel.IsSuccess);
+        Assert.NotNull(cancel.CanceledAt);
+        Assert.StartsWith("Canceled", row.Message);
+        Assert.False(unknownAction.IsSuccess);
+        Assert.False(unknownRow.IsSuccess);
+        Assert.NotNull(unknownRow.Message);
+    }
+
+    private static BackgroundServiceStatusRowActionCallDto Call(string actionId, string rowId)
+    {
+        return new BackgroundServiceStatusRowActionCallDto { ActionId = actionId, RowData = new JObject { ["id"] = rowId } };
     }
 }
