@@ -7,9 +7,6 @@ namespace AppFrm.BackgroundServices.Dtos;
 
 public abstract class BackgroundServiceStatusBase
 {
-    protected BackgroundServiceStatusBase()
-    {
-    }
     [DisplayName("Id")] public string Id { get; set; }
     public abstract List<BackgroundServiceStatusColumnDto> GetColumns();
 
