@@ -10,9 +10,7 @@ public class BackgroundServiceStatusRowActionCallDto
 
     public T GetRowDataAs<T>() where T : BackgroundServiceStatusRowDtoBase
     {
-        var parsed = RowData.ToObject<T>()
-                     ?? throw new Exception("RowData parsing results null.");
-
-        return parsed;
+        return RowData.ToObject<T>()
+               ?? throw new Exception("RowData parsing results null.");
     }
 }
